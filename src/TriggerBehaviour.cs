@@ -16,7 +16,7 @@ public class TriggerBehaviour : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D player){
 		if (player.tag == Tags.PLAYER && godscript.canDie) {
-			transform.parent.rigidbody2D.gravityScale = 5f;
+			transform.parent.GetComponent<Rigidbody2D>().gravityScale = 5f;
 		}
 	}
 }
