@@ -50,6 +50,8 @@ public class RecordMotion : MonoBehaviour {
 	
 	public void StartRecording(){
 		lstPositions.Clear ();
+		lstFlips.Clear ();
+		lstVSpeed.Clear ();
 		isRecording = true;
 	}
 	public void StopRecording(){
