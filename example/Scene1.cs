@@ -8,7 +8,7 @@ using UnitySampleAssets._2D;
 /// </summary>
 public class Scene1 {
 	public GameObject god, victim, angel, angelStart, lamp, fallTrigger, smashTrigger, killCollider, lampCollider;
-	public GameObject deathPit, zone, tutorialZone, hint, fader, whiteFader, mainCamera, pauseMenu, pause, resumeButton;
+	public GameObject deathPit, zone, tutorialZone, hint, fader, whiteFader, mainCamera, pauseMenu, resumeButton;
 	public Godscript godscript;
 	public Sprite lampSprite = new Sprite();
 	/// <summary>Called after each frame; the example prints what changed.</summary>
@@ -90,8 +90,7 @@ public class Scene1 {
 
 		pauseMenu = new GameObject("PauseMenu");
 		pauseMenu.SetActive(false);
-		pause = new GameObject("Pause");
-		pause.AddComponent<PauseScript>().menu = pauseMenu;
+		new GameObject("Pause").AddComponent<PauseScript>().menu = pauseMenu;
 		resumeButton = Child("ResumeButton", pauseMenu);
 		resumeButton.AddComponent<ResumeScript>().menu = pauseMenu;
 	}
@@ -114,14 +113,11 @@ public class Scene1 {
 	public Animator VictimAnimator => victim.GetComponent<Animator>();
 
 	/// <summary>Runs frames at 1/60 s, at most count, until the condition holds.</summary>
-	public int Frames(int count, Func<bool> until = null) {
-		int n = 0;
-		while (n < count && (until == null || !until())) {
+	public void Frames(int count, Func<bool> until = null) {
+		for (int n = 0; n < count && (until == null || !until()); n++) {
 			Engine.Frame();
 			afterFrame();
-			n++;
 		}
-		return n;
 	}
 
 	/// <summary>The player walks the victim to x over the frames, hopping as high as hop.</summary>
