@@ -53,7 +53,9 @@ public class ReplayPathScenery : MonoBehaviour {
         DisableWhilePlayback();
         replayDirection = 1;
         replay = true;
-        rigidBody.isKinematic = true;
+        if (rigidBody != null) {
+            rigidBody.isKinematic = true;
+        }
         currentTarget = 0;
     }
 

@@ -45,7 +45,7 @@ public class SmashTriggerBehaviour : MonoBehaviour {
 	}
 
 	void OnTriggerExit2D (Collider2D lamp) {
-		if (!lampControl.isDisabled) {
+		if (!lampControl.isDisabled && lamp.gameObject.name == "LampCollider") {
 			if (A != null) {
 				this.lamp.GetComponent<SpriteRenderer>().sprite = defaultSprite;
 			}

@@ -75,6 +75,20 @@ public class GameTests {
 		Assert.True(facedLeft);
 		Assert.Equal(new Vector3(0, 0, 0), s.victim.transform.position);
 		Assert.Equal(new Vector3(2, 3, 0), s.lamp.transform.position);
+
+		// Scenery without a rigidbody replays too.
+		GameObject box = new GameObject("Box");
+		box.AddComponent<RecordMotionScenery>();
+		s.Frames(1);
+		box.transform.position = new Vector3(1, 0, 0);
+		s.Frames(1);
+		box.GetComponent<RecordMotionScenery>().StopRecording();
+		ReplayPathScenery replay = box.AddComponent<ReplayPathScenery>();
+		s.Frames(1);
+		replay.AssignPath(box.GetComponent<RecordMotionScenery>());
+		replay.ReplayForwards();
+		s.Frames(60);
+		Assert.Equal(0.5f, box.transform.position.x, 3);
 	}
 
 	[Fact]
@@ -190,6 +204,8 @@ public class GameTests {
 		Scene1.Touch(s.smashTrigger, s.lampCollider);
 		Assert.Same(smash.A, lamp.sprite);
 		Assert.True(s.lamp.GetComponent<AudioSource>().isPlaying);
+		Scene1.Touch(s.smashTrigger, s.victim, "OnTriggerExit2D");
+		Assert.Same(smash.A, lamp.sprite);
 		Scene1.Touch(s.smashTrigger, s.lampCollider, "OnTriggerExit2D");
 		Assert.Same(s.lampSprite, lamp.sprite);
 
