@@ -78,14 +78,14 @@ public class GameTests {
 
 		// Scenery without a rigidbody replays too.
 		GameObject box = new GameObject("Box");
-		box.AddComponent<RecordMotionScenery>();
+		RecordMotionScenery recorder = box.AddComponent<RecordMotionScenery>();
 		s.Frames(1);
 		box.transform.position = new Vector3(1, 0, 0);
 		s.Frames(1);
-		box.GetComponent<RecordMotionScenery>().StopRecording();
+		recorder.StopRecording();
 		ReplayPathScenery replay = box.AddComponent<ReplayPathScenery>();
 		s.Frames(1);
-		replay.AssignPath(box.GetComponent<RecordMotionScenery>());
+		replay.AssignPath(recorder);
 		replay.ReplayForwards();
 		s.Frames(60);
 		Assert.Equal(0.5f, box.transform.position.x, 3);
