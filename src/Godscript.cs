@@ -47,14 +47,10 @@ public class Godscript : MonoBehaviour {
 		victimCircle = victim.GetComponent<CircleCollider2D>();
 		// Trap and death pit are optional, but Update needs at least one of trapController or
 		// pitController.
-		if(trap!=null){
+		if(trap != null){
 			trapReplayer = trap.GetComponent<ReplayPathScenery>();
-		}
-		if(trap != null){
 			trapRecorder = trap.GetComponent<RecordMotionScenery>();
-		}
-		if(trap != null){
-			trapController= trap.GetComponent<LampBehaviour>();
+			trapController = trap.GetComponent<LampBehaviour>();
 		}
 		if(deathPit != null){
 			pitController = deathPit.GetComponent<DeathPitBehaviour>();
@@ -73,7 +69,7 @@ public class Godscript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Falls back to the pit when there is no LampBehaviour trap.
-		bool isTriggered = (trapController != null)?trapController.isDisabled:pitController.isDisabled;
+		bool isTrapDisabled = (trapController != null)?trapController.isDisabled:pitController.isDisabled;
 
 		// Deaths during the past are handled further down, not through the countdown.
 		if (!isPast && victimDeath.isDead)
@@ -90,7 +86,7 @@ public class Godscript : MonoBehaviour {
 			Flash ();
 			Resurrect ();
 			SetSepia (true);
-			SpawAngel ();
+			SpawnAngel ();
 			SetAngelControls (false);
 			ReplayBackwards ();
 			// Cleared so that flags left from an earlier replay do not fire at once.
@@ -112,7 +108,7 @@ public class Godscript : MonoBehaviour {
 			}
 			// If the trap is disabled while the victim is alive, the past ends and recording
 			// restarts for the next death.
-			if(isTriggered && !victimDeath.isDead){
+			if(isTrapDisabled && !victimDeath.isDead){
 				print("disabled");
 				FinishPast();
 				victimRecorder.StartRecording ();
@@ -163,15 +159,15 @@ public class Godscript : MonoBehaviour {
 		if(whiteFlashSound != null && !whiteFlashSound.isPlaying)
 			whiteFlashSound.Play();
 	}
-	void SpawAngel(){
-		if ((angelStartPosition != null && angel != null)) {
+	void SpawnAngel(){
+		if (angelStartPosition != null && angel != null) {
 			angel.position = angelStartPosition.position;
 			angel.gameObject.SetActive(true);
 		}
 	}
 	
 	void DespawnAngel(){
-		if ((angel != null)) {
+		if (angel != null) {
 			angel.gameObject.SetActive(false);
 		}
 	}
