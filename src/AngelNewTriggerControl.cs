@@ -3,10 +3,10 @@ using UnityEngine;
 public class AngelNewTriggerControl : MonoBehaviour {
 	public Transform tutorial;
 	private SpriteRenderer rend;
-	private bool flag;
+	private bool isBlinking;
 	private int blinkCount;
-	private float timer;
-	private float timer1;
+	private float shownTime;
+	private float hiddenTime;
 	
 	void Awake(){
 		rend =tutorial.GetComponent<SpriteRenderer>();
@@ -14,7 +14,7 @@ public class AngelNewTriggerControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(flag){
+		if(isBlinking){
 			Blink();
 		}
 	}
@@ -24,7 +24,7 @@ public class AngelNewTriggerControl : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D col){
 		if(col.gameObject.tag == "Angel"){
-			flag = true;
+			isBlinking = true;
 		}
 	}
 	/// <summary>
@@ -34,13 +34,13 @@ public class AngelNewTriggerControl : MonoBehaviour {
 	void Blink(){
 		if(blinkCount<=3){
 			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,255);
-			timer+= Time.deltaTime;
-			if(timer>0.6f){
+			shownTime+= Time.deltaTime;
+			if(shownTime>0.6f){
 				rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,0);
-				timer1+=Time.deltaTime;
-				if(timer1>0.6f){
-				timer1 =0;
-				timer =0;
+				hiddenTime+=Time.deltaTime;
+				if(hiddenTime>0.6f){
+				hiddenTime =0;
+				shownTime =0;
 				blinkCount++;
 			
 				}
