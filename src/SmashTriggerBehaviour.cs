@@ -27,15 +27,15 @@ public class SmashTriggerBehaviour : MonoBehaviour {
 
 	}
 
-	void OnTriggerEnter2D (Collider2D lamp) {
-		if (lamp.gameObject.name == "LampCollider") {
+	void OnTriggerEnter2D (Collider2D col) {
+		if (col.gameObject.name == "LampCollider") {
 			if (A != null) {
-				this.lamp.GetComponent<SpriteRenderer>().sprite = A;
-				this.lamp.GetComponent<AudioSource>().Play ();
+				lamp.GetComponent<SpriteRenderer>().sprite = A;
+				lamp.GetComponent<AudioSource>().Play ();
 			}
 			if (B != null) {
-				this.lamp.GetComponent<SpriteRenderer>().sprite = B;
-				this.lamp.GetComponent<Rigidbody2D>().isKinematic = true;
+				lamp.GetComponent<SpriteRenderer>().sprite = B;
+				lamp.GetComponent<Rigidbody2D>().isKinematic = true;
 
                 killCollider.gameObject.SetActive(false);
                 fallCollider.gameObject.SetActive(false);
@@ -44,12 +44,12 @@ public class SmashTriggerBehaviour : MonoBehaviour {
 		}
 	}
 
-	void OnTriggerExit2D (Collider2D lamp) {
-		if (!lampControl.isDisabled && lamp.gameObject.name == "LampCollider") {
+	void OnTriggerExit2D (Collider2D col) {
+		if (!lampControl.isDisabled && col.gameObject.name == "LampCollider") {
 			if (A != null) {
-				this.lamp.GetComponent<SpriteRenderer>().sprite = defaultSprite;
+				lamp.GetComponent<SpriteRenderer>().sprite = defaultSprite;
 			}
-			this.lamp.GetComponent<Rigidbody2D>().isKinematic = false;
+			lamp.GetComponent<Rigidbody2D>().isKinematic = false;
 
             killCollider.gameObject.SetActive(true);
             fallCollider.gameObject.SetActive(true);
