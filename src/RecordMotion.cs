@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public class RecordMotion : MonoBehaviour {
 
 	private float time;
-	private float timer = 0.01f;
+	private float minFrameTime = 0.01f;
 	private bool isRecording;
 	[HideInInspector]
 	public List<Vector3> lstPositions = new List<Vector3>();
@@ -36,7 +36,7 @@ public class RecordMotion : MonoBehaviour {
 	/// </summary>
 	void RecordValues(){
 		time = Time.deltaTime;
-		if (time >= timer) {
+		if (time >= minFrameTime) {
 			lstPositions.Add(transform.position);
 			// Flips and speeds are recorded only with a character controller, so those lists can
 			// be shorter than lstPositions.

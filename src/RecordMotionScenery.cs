@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class RecordMotionScenery : MonoBehaviour {
 
 	private float time;
-	private float timer = 0.01f;
+	private float minFrameTime = 0.01f;
 	private bool isRecording;
 	[HideInInspector]
 	public List<Vector3> lstPositions = new List<Vector3>();
@@ -30,7 +30,7 @@ public class RecordMotionScenery : MonoBehaviour {
 	/// </summary>
 	void RecordValues(){
 		time = Time.deltaTime;
-		if (time >= timer) {
+		if (time >= minFrameTime) {
 			lstPositions.Add(transform.position);
 			time = 0;
 		}
