@@ -13,7 +13,7 @@ public class PauseScript : MonoBehaviour
 		//check for the esc button being presssed
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			isShowing = (true);         //setting the pause screen to true
+			isShowing = true;           //setting the pause screen to true
 			menu.SetActive (isShowing); //displays enabled pause screen
 			Time.timeScale = 0f;        //keeps the "clock" at 0 therfore taking away control
 		}
