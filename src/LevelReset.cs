@@ -1,7 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.Assertions.Must;
-using UnityEngine.Assertions.Comparers;
 using UnityEngine.EventSystems;
 
 /// <summary>

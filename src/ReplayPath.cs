@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 public class ReplayPath : MonoBehaviour {
     public float forwardSpeed = 0.5f;

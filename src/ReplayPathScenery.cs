@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 //This class is for smaller objects, like box or barrel
 public class ReplayPathScenery : MonoBehaviour {

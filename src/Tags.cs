@@ -1,5 +1,3 @@
-using UnityEngine; 
-
 public class Tags {
 	public static readonly string PLAYER = "Player";
 	public static readonly string LAMP = "Lamp";

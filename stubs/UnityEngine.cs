@@ -165,9 +165,3 @@ namespace UnityEngine.EventSystems {
 
 	public class PointerEventData { }
 }
-
-// Named in the scripts' using-directives; nothing in them is called.
-namespace UnityEngine.UI { }
-namespace UnityEngine.SceneManagement { }
-namespace UnityEngine.Assertions.Must { }
-namespace UnityEngine.Assertions.Comparers { }
